@@ -5,6 +5,7 @@ using System.Drawing.Design;
 using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using GALDALOR.Instruments.Common;
+using BaseCollection = GALDALOR.Instruments.Common.BaseCollection;
 using GALDALOR.Instruments.LGauge;
 
 namespace GALDALOR.Instruments.LGauge

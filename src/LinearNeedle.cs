@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.ComponentModel.Design.Serialization;
 using System.Runtime.CompilerServices;
 using GALDALOR.Instruments.Common;
+using BaseCollection = GALDALOR.Instruments.Common.BaseCollection;
 
 
 namespace GALDALOR.Instruments.LGauge

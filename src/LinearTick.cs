@@ -696,7 +696,7 @@ namespace GALDALOR.Instruments.LGauge
 						if (_labelVisible)
 						{
 							string txt = Value.ToString("G5");
-							SizeF size = g.MeasureString(txt, this._font);
+							SizeF size = MeasureLabel(g, txt);
 
 							//for correct rotation
 							float ratio = (float)((LGauge)_control).Width/(float)((LGauge)_control).Height;
@@ -805,7 +805,7 @@ namespace GALDALOR.Instruments.LGauge
 									count=0;
 							}
 							
-							SizeF size = g.MeasureString(txt, this._font);
+							SizeF size = MeasureLabel(g, txt);
 
 							//for correct rotation
 							float ratio = (float)((LGauge)_control).Width/(float)((LGauge)_control).Height;
@@ -845,6 +845,20 @@ namespace GALDALOR.Instruments.LGauge
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Measures a label in world units. GDI+ gives the same size with or without the scale's
+		/// transform, so it is measured without it: libgdiplus (Mono) sizes the font by the
+		/// transform and fails under the large unit-square scaling, which breaks the Graphics.
+		/// </summary>
+		private SizeF MeasureLabel(Graphics g, string txt)
+		{
+			Matrix m = g.Transform;
+			g.ResetTransform();
+			SizeF size = g.MeasureString(txt, this._font);
+			g.Transform = m;
+			return size;
 		}
 
 		void IFlashTrackInfo.Configure(string context, FlashTrackBar bar)

@@ -1,0 +1,9 @@
+namespace LGaugeExample
+{
+	internal static class DesignerHost
+	{
+		public static void Run()
+		{
+		}
+	}
+}
