@@ -21,18 +21,44 @@ namespace LGaugeExample
 	/// </summary>
 	internal static class DesignerHost
 	{
+		/// <summary>The designer the gauge names. Its constructor is private, which Mono's DesignerHost cannot call: the surface gets a plain ControlDesigner and CreateDesigner makes this one by reflection, as the framework's host does.</summary>
+		internal static readonly Type GaugeDesigner = Type.GetType( ((DesignerAttribute)TypeDescriptor.GetAttributes( typeof(LGauge) )[typeof(DesignerAttribute)]).DesignerTypeName );
+
+		static DesignerHost()
+		{
+			TypeDescriptor.AddAttributes( typeof(LGauge), new DesignerAttribute( typeof(System.Windows.Forms.Design.ControlDesigner) ) );
+		}
+
 		public static void Run()
 		{
-			// The gauge's designer has a private constructor, which Mono's DesignerHost cannot call:
-			// the surface gets a plain ControlDesigner and the host below makes LGaugeDesigner.
-			DesignerAttribute attribute = (DesignerAttribute)TypeDescriptor.GetAttributes( typeof(LGauge) )[typeof(DesignerAttribute)];
-			TypeDescriptor.AddAttributes( typeof(LGauge), new DesignerAttribute( typeof(System.Windows.Forms.Design.ControlDesigner) ) );
-			// The surface is left undisposed: disposing it leaves Mono's load transaction to a
-			// finalizer that fails at exit.
+			DesignSurface surface = CreateSurface();
+			IDesignerHost host = (IDesignerHost)surface.GetService( typeof(IDesignerHost) );
+			LGauge gauge = AddGauge( host );
+			LinearScale scale = gauge.Scales[0];
+
+			ComponentDesigner designer = CreateDesigner( gauge );
+			Print( "AssociatedComponents of lGauge1", designer.AssociatedComponents );
+			Drag( designer, true );
+			Print( "AssociatedComponents of lGauge1 while it is dragged", designer.AssociatedComponents );
+			Drag( designer, false );
+			Print( "AssociatedComponents of lGauge1 after the drag", designer.AssociatedComponents );
+
+			foreach ( object component in new object[] { gauge, scale.Needles[0], scale.Bands[0], scale.Ticks[0] } )
+				Console.Write( Code( Serialize( surface, component ) ) );
+		}
+
+		/// <summary>A form's design surface that names new components.</summary>
+		internal static DesignSurface CreateSurface()
+		{
 			DesignSurface surface = new DesignSurface();
 			((IServiceContainer)surface.GetService( typeof(IServiceContainer) )).AddService( typeof(INameCreationService), new NameCreation() );
 			surface.BeginLoad( typeof(Form) );
-			IDesignerHost host = (IDesignerHost)surface.GetService( typeof(IDesignerHost) );
+			return surface;
+		}
+
+		/// <summary>Puts a gauge with a scale, a needle, a band, a tick set and a caption on the surface, with non-default and negative values.</summary>
+		internal static LGauge AddGauge( IDesignerHost host )
+		{
 			LGauge gauge = new LGauge();
 			host.Container.Add( gauge, "lGauge1" );
 			LinearScale scale = gauge.Scales.Create();
@@ -54,18 +80,20 @@ namespace LGaugeExample
 			tick.Inner = 0.25f;
 			tick.Width = 0.05f;
 			gauge.Captions.Create().Text = "Designed";
+			return gauge;
+		}
 
-			// The designer's constructor is private: the host makes it by reflection.
-			Type designerType = Type.GetType( attribute.DesignerTypeName );
-			IDesigner designer = (IDesigner)Activator.CreateInstance( designerType, true );
+		/// <summary>Makes the gauge's own designer by reflection and binds it to the gauge.</summary>
+		internal static ComponentDesigner CreateDesigner( LGauge gauge )
+		{
+			ComponentDesigner designer = (ComponentDesigner)Activator.CreateInstance( GaugeDesigner, true );
 			designer.Initialize( gauge );
-			ComponentDesigner cd = (ComponentDesigner)designer;
-			Print( "AssociatedComponents", cd.AssociatedComponents );
-			Invoke( designer, "OnMouseDragBegin", 10, 10 );
-			Print( "AssociatedComponents while dragging", cd.AssociatedComponents );
-			Invoke( designer, "OnMouseDragEnd", false );
-			Print( "AssociatedComponents after the drag", cd.AssociatedComponents );
+			return designer;
+		}
 
+		/// <summary>The statements the component's own serializer writes for it.</summary>
+		internal static CodeStatementCollection Serialize( DesignSurface surface, object component )
+		{
 			// The framework's manager finds its CodeDom serializers through a provider named by an
 			// attribute that Mono's manager does not read, so the host registers it.
 			DesignerSerializationManager manager = new DesignerSerializationManager( surface );
@@ -73,12 +101,8 @@ namespace LGaugeExample
 			((IDesignerSerializationManager)manager).AddSerializationProvider( (IDesignerSerializationProvider)Activator.CreateInstance( provider, true ) );
 			using ( manager.CreateSession() )
 			{
-				foreach ( object component in new object[] { gauge, needle, band, tick } )
-				{
-					CodeDomSerializer serializer = (CodeDomSerializer)manager.GetSerializer( component.GetType(), typeof(CodeDomSerializer) );
-					Console.WriteLine( "// " + serializer.GetType().Name + " writes for " + ((IDesignerSerializationManager)manager).GetName( component ) + ":" );
-					Console.Write( Code( serializer.Serialize( manager, component ) ) );
-				}
+				CodeDomSerializer serializer = (CodeDomSerializer)manager.GetSerializer( component.GetType(), typeof(CodeDomSerializer) );
+				return (CodeStatementCollection)serializer.Serialize( manager, component );
 			}
 		}
 
@@ -105,27 +129,35 @@ namespace LGaugeExample
 			}
 		}
 
-		private static void Invoke( object target, string method, params object[] args )
+		/// <summary>Begins or ends a drag of the designed control, as the surface does for the mouse.</summary>
+		internal static void Drag( ComponentDesigner designer, bool begin )
 		{
-			target.GetType().GetMethod( method, BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( target, args );
+			MethodInfo method = designer.GetType().GetMethod( begin ? "OnMouseDragBegin" : "OnMouseDragEnd", BindingFlags.Instance | BindingFlags.NonPublic );
+			method.Invoke( designer, begin ? new object[] { 10, 10 } : new object[] { false } );
+			if ( begin )
+				return;
+			// Mono's ControlDesigner opens a transaction when a drag begins and leaves it open when
+			// the drag ends; the host commits it, or its finalizer fails later.
+			object host = designer.Component.Site.GetService( typeof(IDesignerHost) );
+			Stack open = (Stack)host.GetType().GetField( "_transactions", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( host );
+			while ( open.Count > 0 )
+				((DesignerTransaction)open.Peek()).Commit();
 		}
 
 		private static void Print( string title, ICollection components )
 		{
 			Console.WriteLine( title + ":" );
-			foreach ( object c in components )
-				Console.WriteLine( "  " + c.GetType().Name + " " + c );
+			foreach ( IComponent c in components )
+				Console.WriteLine( "  " + c.Site.Name + " (" + c.GetType().Name + " " + c + ")" );
 		}
 
 		/// <summary>C# for the statements a serializer returned.</summary>
-		private static string Code( object code )
+		private static string Code( CodeStatementCollection statements )
 		{
 			StringWriter writer = new StringWriter();
 			CSharpCodeProvider provider = new CSharpCodeProvider();
-			CodeStatementCollection statements = code as CodeStatementCollection;
-			if ( statements != null )
-				foreach ( CodeStatement s in statements )
-					provider.GenerateCodeFromStatement( s, writer, new CodeGeneratorOptions() );
+			foreach ( CodeStatement s in statements )
+				provider.GenerateCodeFromStatement( s, writer, new CodeGeneratorOptions() );
 			return writer.ToString();
 		}
 	}
