@@ -135,6 +135,57 @@ namespace LGauge.Tests
 			GC.WaitForPendingFinalizers();
 		}
 
+		[Fact]
+		public void DropDownEditorsSetTheImageAndTheBoundsFromWhatIsPicked()
+		{
+			var gauge = Gauge( 200, 100 );
+			gauge.Images = new ImageCollection();
+			gauge.Images.Images.Add( new Bitmap( 4, 4 ) );
+			gauge.Images.Images.Add( new Bitmap( 4, 4 ) );
+			var service = new EditorService( control => ( (ListBox)control ).SelectedIndex = 2 );
+			Assert.Same( gauge.BackPicture, Edit( gauge, "BackPicture", service ) );
+			Assert.Equal( 1, gauge.BackPicture.ImageIndex );
+
+			// The area has the value 0 at its bottom, as the gauge's unit square has.
+			LinearScale scale = gauge.Scales.Create();
+			service = new EditorService( control =>
+			{
+				Mouse( control, "OnMouseDown", 16, 144 );
+				Mouse( control, "OnMouseMove", 80, 48 );
+			} );
+			var bounds = (RectangleFF)Edit( scale, "Bounds", service );
+			Assert.Equal( new RectangleF( 0.1f, 0.1f, 0.4f, 0.6f ).ToString(), ( (RectangleF)bounds ).ToString() );
+		}
+
+		private static object Edit( object instance, string property, EditorService service )
+		{
+			PropertyDescriptor descriptor = TypeDescriptor.GetProperties( instance )[property];
+			var editor = (System.Drawing.Design.UITypeEditor)descriptor.GetEditor( typeof(System.Drawing.Design.UITypeEditor) );
+			return editor.EditValue( new Context( instance, descriptor ), service, descriptor.GetValue( instance ) );
+		}
+
+		/// <summary>A property grid's drop-down service: the user's pick is made on the control it is handed.</summary>
+		private class EditorService : System.Windows.Forms.Design.IWindowsFormsEditorService, IServiceProvider
+		{
+			private Action<Control> _pick;
+			public EditorService( Action<Control> pick ) { _pick = pick; }
+			public object GetService( Type type ) { return this; }
+			public void DropDownControl( Control control ) { _pick( control ); }
+			public void CloseDropDown() { }
+			public DialogResult ShowDialog( Form dialog ) { return DialogResult.Cancel; }
+		}
+
+		private class Context : ITypeDescriptorContext
+		{
+			public Context( object instance, PropertyDescriptor descriptor ) { Instance = instance; PropertyDescriptor = descriptor; }
+			public object Instance { get; private set; }
+			public PropertyDescriptor PropertyDescriptor { get; private set; }
+			public IContainer Container { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService( Type type ) { return null; }
+		}
+
 		private class HashSet : System.Collections.Generic.HashSet<string>
 		{
 			public HashSet( IEnumerable items ) : base( items.Cast<string>() ) { }
