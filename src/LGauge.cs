@@ -561,6 +561,7 @@ namespace GALDALOR.Instruments.LGauge
 			switch( e.Button )
 			{
 				case MouseButtons.Left:
+					_mouseCapture = false;
 					// Change is only raised when a drag actually moved the needle away from its
 					// value at mouse down.
 					if ( _selectedNeedle != null && _selectedNeedle.Value != _originalValue )
@@ -656,15 +657,15 @@ namespace GALDALOR.Instruments.LGauge
 			_selectedNeedle = GetNearestNeedle( _mouseX, _mouseY );
 			if ( _selectedNeedle != null )
 			{
+				// The value at mouse down, against which the release decides on Change.
+				_originalValue = _selectedNeedle.Value;
 				// A needle with MouseControl off is still selected for later keyboard input, but
 				// the click does not start a drag or step it.
 				if ( _selectedNeedle.MouseControl == false ) return;
 				switch( _mouseControlStyle )
 				{
 					case GALDALOR.Instruments.Common.MouseControlStyle.None:
-						// Drag mode: remembers the starting value and turns on capture so mouse
-						// moves drag the needle.
-						_originalValue = _selectedNeedle.Value;
+						// Drag mode: turns on capture so mouse moves drag the needle.
 						_mouseCapture = true;
 						break;
 					case GALDALOR.Instruments.Common.MouseControlStyle.Increment:

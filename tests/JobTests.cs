@@ -130,6 +130,15 @@ namespace LGauge.Tests
 			Mouse( gauge, "OnMouseUp", 200, 50 );
 			Assert.Contains( "change", log );
 			Assert.Contains( "needle change", log );
+
+			// After a drag, a needle with MouseControl off is not dragged.
+			needle.MouseControl = false;
+			log.Clear();
+			Mouse( gauge, "OnMouseDown", 200, 50 );
+			Mouse( gauge, "OnMouseMove", 300, 50 );
+			Mouse( gauge, "OnMouseUp", 300, 50 );
+			Assert.Equal( 5.0, needle.Value, 6 );
+			Assert.Empty( log );
 		}
 
 		[Fact]
