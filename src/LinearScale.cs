@@ -457,7 +457,7 @@ namespace GALDALOR.Instruments.LGauge
             if (_orientation == DisplayOrientation.Vertical)
             {
                 double height = ((LGauge)_control).Height * _bounds.Height;
-                double start = _bounds.Y * ((LGauge)_control).Height;
+                double start = (1 - _bounds.Y - _bounds.Height) * ((LGauge)_control).Height;
                 if (_direction == DisplayDirection.Reverse)
                 {
                     // Reverse moves the start to the far edge and flips the sign of the extent, so
