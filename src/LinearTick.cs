@@ -687,8 +687,8 @@ namespace GALDALOR.Instruments.LGauge
 					
 						else
 						{
-							this.Translate(p, _inner);
-							this.Rotate(90);
+							this.Rotate(-90);
+							this.Translate(-p, _inner);
 						}
 				
 						base.OnPaint(g);
@@ -701,7 +701,10 @@ namespace GALDALOR.Instruments.LGauge
 							//for correct rotation
 							float ratio = (float)((LGauge)_control).Width/(float)((LGauge)_control).Height;
 						
-							g.TranslateTransform(p, _labelPosition, MatrixOrder.Prepend);
+							if ( ((LGauge)_control)._currentOrientation == DisplayOrientation.Horizontal )
+								g.TranslateTransform(p, _labelPosition, MatrixOrder.Prepend);
+							else
+								g.TranslateTransform(_labelPosition, p, MatrixOrder.Prepend);
 							// Label text is measured in font units, so it is shrunk to the gauge's
 							// unit space. The 180 degree rotation and the negative x scale flip
 							// the text back upright, and the ratio term offsets the control's

@@ -91,8 +91,25 @@ namespace LGauge.Tests
 
 			var tall = Gauge( 100, 400 );
 			LinearScale up = tall.Scales.Create();
+			// Scales above the middle: mouse Y runs down, Bounds.Y up.
+			LinearScale high = tall.Scales.Create(), highReverse = tall.Scales.Create();
+			high.Bounds = highReverse.Bounds = new RectangleFF( 0.2f, 0.3f, 0.6f, 0.6f );
+			highReverse.Direction = DisplayDirection.Reverse;
 			Paint( tall );
 			Assert.Equal( 7.5, ((IScale)up).GetValueFromPoint( new PointF( 0, 400 - 400 * ( 0.1f + 0.8f * 0.75f ) ) ), 1 );
+			Assert.Equal( 7.5, ((IScale)high).GetValueFromPoint( new PointF( 0, 400 - 400 * ( 0.3f + 0.6f * 0.75f ) ) ), 1 );
+			Assert.Equal( 7.5, ((IScale)highReverse).GetValueFromPoint( new PointF( 0, 400 - 400 * ( 0.3f + 0.6f * 0.25f ) ) ), 1 );
+
+			// A vertical log scale draws its mark at 10 a third of the way up, not at its bottom.
+			LinearScale decades = tall.Scales.Create();
+			decades.LogScale = true;
+			decades.MinValue = 1;
+			decades.MaxValue = 1000;
+			LinearTick ten = decades.Ticks.Create();
+			ten.AutoTick = false;
+			ten.StartValue = ten.StopValue = 10;
+			ten.BackColor = Color.Red;
+			Assert.True( Is( Paint( tall ), 42, (int)( 400 - 400 * ( 0.1f + 0.8f / 3 ) ), Color.Red ) );
 		}
 
 		private static XmlElement Write( GALDALOR.Instruments.LGauge.LGauge gauge )
