@@ -43,7 +43,7 @@ namespace LGaugeExample
 			Drag( designer, false );
 			Print( "AssociatedComponents of lGauge1 after the drag", designer.AssociatedComponents );
 
-			foreach ( object component in new object[] { gauge, scale.Needles[0], scale.Bands[0], scale.Ticks[0] } )
+			foreach ( object component in new object[] { gauge, scale, scale.Needles[0], scale.Bands[0], scale.Ticks[0] } )
 				Console.Write( Code( Serialize( surface, component ) ) );
 		}
 

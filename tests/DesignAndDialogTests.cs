@@ -131,6 +131,12 @@ namespace LGauge.Tests
 				.Select( s => s.Left as CodePropertyReferenceExpression ).Where( p => p != null ).Select( p => p.PropertyName ).ToArray();
 			Assert.Subset( new HashSet( names( scale.Bands[0] ) ), new HashSet( new[] { "Inner", "Outer", "StartValue", "StopValue" } ) );
 			Assert.Subset( new HashSet( names( scale.Ticks[0] ) ), new HashSet( new[] { "Inner", "StartValue", "Width" } ) );
+			// Each part is added to its collection.
+			Func<object, string[]> adds = part => DesignerHost.Serialize( surface, part ).OfType<CodeExpressionStatement>()
+				.Select( s => s.Expression as CodeMethodInvokeExpression ).Where( m => m != null && m.Method.MethodName == "Add" )
+				.Select( m => ((CodePropertyReferenceExpression)m.Method.TargetObject).PropertyName ).ToArray();
+			Assert.Equal( new[] { "Captions", "Scales" }, adds( gauge ) );
+			Assert.Equal( new[] { "Ticks", "Bands", "Needles" }, adds( scale ) );
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
 		}

@@ -10,7 +10,7 @@ namespace GALDALOR.Instruments.Common
 	/// A named list of the parts of a control (scales, needles, ticks, bands, captions) that paints
 	/// them, hands them the control and shows them in the configuration dialog.
 	/// </summary>
-	public abstract class BaseCollection : IBaseObject, IBaseCollection, IEnumerable
+	public abstract class BaseCollection : IBaseObject, IBaseCollection, ICollection
 	{
 		#region member variables/constructors
 
@@ -49,6 +49,22 @@ namespace GALDALOR.Instruments.Common
 		public IEnumerator GetEnumerator()
 		{
 			return _list.GetEnumerator();
+		}
+
+		// ICollection makes a designer's serializer write an Add statement for each child.
+		void ICollection.CopyTo( Array array, int index )
+		{
+			_list.CopyTo( array, index );
+		}
+
+		bool ICollection.IsSynchronized
+		{
+			get { return _list.IsSynchronized; }
+		}
+
+		object ICollection.SyncRoot
+		{
+			get { return _list.SyncRoot; }
 		}
 
 		/// <summary>Asks the control, when there is one, to redraw its static image.</summary>

@@ -23,7 +23,7 @@ namespace GALDALOR.Instruments.Common
 		}
 
 		/// <summary>The images, by position.</summary>
-		[Description("The images, by position.")]
+		[Description("The images, by position."), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public List<Image> Images
 		{
 			get { return _images; }
