@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Reflection;
 
 namespace GALDALOR.Instruments.Common
 {
@@ -139,30 +138,19 @@ namespace GALDALOR.Instruments.Common
 			g.Transform = trans;
 		}
 
-		/// <summary>Writes BackColor and BorderType where they differ from the defaults of the object's own properties.</summary>
+		/// <summary>Writes BackColor and BorderType where they differ from Shape's defaults.</summary>
 		protected override void WriteXML( XMLPersist info )
 		{
-			info.AddValue( "BackColor", _backColor, (Color)DefaultOf( "BackColor" ) );
-			info.AddValue( "BorderType", _borderType, (BorderType)DefaultOf( "BorderType" ) );
+			info.AddValue( "BackColor", _backColor, Color.Red );
+			info.AddValue( "BorderType", _borderType, BorderType.NoBorder );
 		}
 
 		/// <summary>Reads BackColor and BorderType back.</summary>
 		protected override void ReadXML( XMLPersist info )
 		{
-			info.GetValue( "BackColor", ref _backColor, (Color)DefaultOf( "BackColor" ) );
-			_borderType = (BorderType)info.GetValue( "BorderType", _borderType, (BorderType)DefaultOf( "BorderType" ) );
+			info.GetValue( "BackColor", ref _backColor, Color.Red );
+			_borderType = (BorderType)info.GetValue( "BorderType", _borderType, BorderType.NoBorder );
 			_rebuild = true;
-		}
-
-		/// <summary>The DefaultValue of the most derived property of that name: needles and ticks declare their own colours.</summary>
-		private object DefaultOf( string property )
-		{
-			for ( Type t = GetType(); ; t = t.BaseType )
-			{
-				PropertyInfo p = t.GetProperty( property, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly );
-				if ( p != null )
-					return ((DefaultValueAttribute)Attribute.GetCustomAttribute( p, typeof(DefaultValueAttribute) )).Value;
-			}
 		}
 
 		#endregion

@@ -17,7 +17,6 @@ namespace GALDALOR.Instruments.Common
 		private TreeView _tree;
 		private PropertyGrid _grid;
 		private Button _insert, _remove, _copy, _paste;
-		private Label _status;
 		private Type _copyType;
 		private XmlElement _copyXml;
 
@@ -48,11 +47,6 @@ namespace GALDALOR.Instruments.Common
 			((Button)AcceptButton).DialogResult = DialogResult.OK;
 			CancelButton = AddButton( buttons, "Cancel", null );
 			((Button)CancelButton).DialogResult = DialogResult.Cancel;
-			_status = new Label();
-			_status.Name = "status";
-			_status.AutoSize = true;
-			_status.Margin = new Padding( 8 );
-			buttons.Controls.Add( _status );
 
 			Controls.Add( _grid );
 			Controls.Add( _tree );
@@ -128,7 +122,6 @@ namespace GALDALOR.Instruments.Common
 		private void OnAfterSelect( object sender, TreeViewEventArgs e )
 		{
 			_grid.SelectedObject = e.Node == null ? null : e.Node.Tag;
-			_status.Text = "";
 			UpdateButtons();
 		}
 
@@ -180,7 +173,6 @@ namespace GALDALOR.Instruments.Common
 			doc.AppendChild( _copyXml );
 			((BaseCollectionObject)_tree.SelectedNode.Tag).Save( new XMLPersist( _copyXml ) );
 			_copyType = _tree.SelectedNode.Tag.GetType();
-			_status.Text = _tree.SelectedNode.Text + " copied";
 			UpdateButtons();
 		}
 
@@ -193,7 +185,6 @@ namespace GALDALOR.Instruments.Common
 			if ( !collection.AcceptsChild( copy ) )
 			{
 				copy.Dispose();
-				_status.Text = collection + " does not take a " + _copyType.Name;
 				return;
 			}
 			copy.Load( new XMLPersist( _copyXml ) );
