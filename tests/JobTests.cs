@@ -131,7 +131,7 @@ namespace LGauge.Tests
 			Assert.Contains( "change", log );
 			Assert.Contains( "needle change", log );
 
-			// After a drag, a needle with MouseControl off is not dragged.
+			// After a drag, a needle with MouseControl off is neither dragged nor reported changed.
 			needle.MouseControl = false;
 			log.Clear();
 			Mouse( gauge, "OnMouseDown", 200, 50 );
