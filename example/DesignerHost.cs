@@ -21,14 +21,6 @@ namespace LGaugeExample
 	/// </summary>
 	internal static class DesignerHost
 	{
-		/// <summary>The designer the gauge names. Its constructor is private, which Mono's DesignerHost cannot call: the surface gets a plain ControlDesigner and CreateDesigner makes this one by reflection, as the framework's host does.</summary>
-		internal static readonly Type GaugeDesigner = Type.GetType( ((DesignerAttribute)TypeDescriptor.GetAttributes( typeof(LGauge) )[typeof(DesignerAttribute)]).DesignerTypeName );
-
-		static DesignerHost()
-		{
-			TypeDescriptor.AddAttributes( typeof(LGauge), new DesignerAttribute( typeof(System.Windows.Forms.Design.ControlDesigner) ) );
-		}
-
 		public static void Run()
 		{
 			DesignSurface surface = CreateSurface();
@@ -83,12 +75,10 @@ namespace LGaugeExample
 			return gauge;
 		}
 
-		/// <summary>Makes the gauge's own designer by reflection and binds it to the gauge.</summary>
+		/// <summary>The designer the surface made for the gauge, of the type the gauge names.</summary>
 		internal static ComponentDesigner CreateDesigner( LGauge gauge )
 		{
-			ComponentDesigner designer = (ComponentDesigner)Activator.CreateInstance( GaugeDesigner, true );
-			designer.Initialize( gauge );
-			return designer;
+			return (ComponentDesigner)((IDesignerHost)gauge.Site.GetService( typeof(IDesignerHost) )).GetDesigner( gauge );
 		}
 
 		/// <summary>The statements the component's own serializer writes for it.</summary>

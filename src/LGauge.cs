@@ -40,8 +40,8 @@ namespace GALDALOR.Instruments.LGauge
 		protected LinearNeedle _selectedNeedle;
 		protected bool _mouseCapture;
 		/// <summary>
-		/// True until the default scale, needle and ticks have been created on the first static
-		/// paint, so a gauge the user emptied later is not refilled.
+		/// True until the first static paint, which gives an empty gauge the default scale, needle
+		/// and ticks, so a gauge the user emptied later is not refilled.
 		/// </summary>
 		protected bool _firstPass;
 
@@ -89,10 +89,9 @@ namespace GALDALOR.Instruments.LGauge
 		{
 			info.GetValue( "Captions", _captions );
 			info.GetValue( "Scales", _scales );
-			// Reselects the first needle of the first scale after loading, which assumes the
-			// loaded settings hold at least one scale with one needle; an empty Scales collection
-			// makes this index fail.
-			_selectedNeedle = _scales[0].Needles[0];
+			// Reselects the first needle of the first scale after loading, or none when the
+			// loaded settings hold no scale or the first scale no needle.
+			_selectedNeedle = _scales.Count > 0 ? _scales[0].Needles[0] : null;
 		}
 
 		#endregion
@@ -366,9 +365,8 @@ namespace GALDALOR.Instruments.LGauge
 				t.Outer = 0.45f;
 				t.AutoSubCount = 3;
 				t.Width = 0.1f;
-
-				_firstPass = false;
 			}	
+			_firstPass = false;
 
 			_background.OnPaint( g, base.Bounds );
 

@@ -5,7 +5,7 @@ namespace GALDALOR.Instruments.LGauge
 {
 	internal class LGaugeDesigner : GALDALOR.Instruments.Common.BaseDesigner
 	{
-		private LGaugeDesigner() {}
+		public LGaugeDesigner() {}
 
 		/// <summary>
 		/// While a drag is in progress the child objects are left out of AssociatedComponents so

@@ -107,6 +107,8 @@ namespace GALDALOR.Instruments.LGauge
 			info.AddValue ("MouseControl",_mouseControl,true);
 			info.AddValue ("KeyboardInput", _keyboardInput, false);
 			info.AddValue ("NeedleType", _needleType, NeedleType.Standard);
+			info.AddValue ("Snap", _snap, false);
+			info.AddValue ("SnapIncrement", _snapIncrement, 1.0);
 			base.WriteXML(info);
 		}
 
@@ -118,7 +120,7 @@ namespace GALDALOR.Instruments.LGauge
 		{
 			info.GetValue ("Clip", ref this._clip, true);
 			// NeedleType is read before the values because it decides which of them are loaded,
-			// either Value alone or StartValue and StopValue.
+			// either Value alone or StartValue and StopValue, whose midpoint is the Value.
 			this._needleType = (NeedleType)info.GetValue ("NeedleType", this._needleType, NeedleType.Standard);
 			if (this._needleType == NeedleType.Standard)
 			{
@@ -128,6 +130,7 @@ namespace GALDALOR.Instruments.LGauge
 			{
 				info.GetValue ("StartValue", ref _startValue, 0.0);
 				info.GetValue ("StopValue", ref _stopValue, 0.0);
+				this._value = (this._startValue + this._stopValue) / 2;
 			}
 			info.GetValue ("Inner", ref _inner, 0.10F);
 			info.GetValue ("Outer", ref _outer, 0.75F);
@@ -136,6 +139,8 @@ namespace GALDALOR.Instruments.LGauge
 			info.GetValue ("Visible", ref this._visible, true);
 			info.GetValue ("MouseControl",ref _mouseControl,true);
 			info.GetValue ("KeyboardInput", ref _keyboardInput, false);
+			info.GetValue ("Snap", ref _snap, false);
+			info.GetValue ("SnapIncrement", ref _snapIncrement, 1.0);
 			base.ReadXML(info);
 			// The shape is rebuilt only after all extents and the style are loaded.
 			UpdateNeedleShape();
@@ -281,6 +286,7 @@ namespace GALDALOR.Instruments.LGauge
 		private void ResetProperties()
 		{
 			this._value = 0;
+			this._snapIncrement = 1.0;
 			this._clip = true;
 			this._inner = 0.1F;
 			this._outer = 0.75F;

@@ -140,6 +140,7 @@ namespace GALDALOR.Instruments.LGauge
             System.Drawing.RectangleF tmpRect = new System.Drawing.RectangleF(0.1f, 0.1f, 0.8f, 0.8f);
 
             info.GetValue("Name", ref name, "Scale");
+            _name = name;
             info.GetValue("MaxValue", ref _maxValue, 10.0d);
             info.GetValue("MinValue", ref _minValue, 0.0d);
             info.GetValue("LogScale", ref _logScale, false);
@@ -268,6 +269,7 @@ namespace GALDALOR.Instruments.LGauge
                     if (value && (_minValue > 0))
                     {
                         _minValue = -_minValue;
+                        StaticUpdate();
                     }
                 }
                 else
@@ -312,6 +314,7 @@ namespace GALDALOR.Instruments.LGauge
                     if (value && (_maxValue > 0))
                     {
                         _maxValue = -_maxValue;
+                        StaticUpdate();
                     }
                 }
                 else
@@ -523,6 +526,8 @@ namespace GALDALOR.Instruments.LGauge
 			g.TranslateTransform( _bounds.X, _bounds.Y, System.Drawing.Drawing2D.MatrixOrder.Prepend );
 			g.ScaleTransform( _bounds.Width, _bounds.Height, System.Drawing.Drawing2D.MatrixOrder.Prepend );
 
+			if( _matrix != null ) _matrix.Dispose();
+			if( _invertMatrix != null ) _invertMatrix.Dispose();
 			_matrix = g.Transform;
 
 			// invert

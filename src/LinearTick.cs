@@ -74,6 +74,7 @@ namespace GALDALOR.Instruments.LGauge
 			info.AddValue("Color",_color,Color.Black);
 			info.AddValue("LabelType",_labelType,LabelType.Value);
 			info.AddValue("TextLabel",_textLabel);
+			info.AddValue("TextRendering",m_textRender,TextRenderingHint.SystemDefault);
 			base.WriteXML(info);
 			info.AddValue("Font",_font);
 		}
@@ -102,6 +103,7 @@ namespace GALDALOR.Instruments.LGauge
 			info.GetValue("TextLabel",ref str, "");
 			// Goes through the setter so the label array is rebuilt from the loaded text.
 			TextLabel = str;
+			m_textRender = (TextRenderingHint)info.GetValue("TextRendering",(Enum)m_textRender, TextRenderingHint.SystemDefault);
 			base.ReadXML(info);
 			info.GetValue("Font", ref _font, new Font("Arial",10));
 		}
@@ -732,7 +734,8 @@ namespace GALDALOR.Instruments.LGauge
 								g.TranslateTransform(-size.Width/2, -size.Height/2);
 							}
 
-							g.DrawString(txt, this._font, new SolidBrush(_color), 0, 0, StringFormat.GenericTypographic);
+							using (SolidBrush brush = new SolidBrush(_color))
+								g.DrawString(txt, this._font, brush, 0, 0, StringFormat.GenericTypographic);
 							g.Transform = m;
 						}
 
@@ -842,7 +845,8 @@ namespace GALDALOR.Instruments.LGauge
 								g.TranslateTransform(-size.Width/2, -size.Height/2);
 							}
 			
-							g.DrawString(txt, this._font, new SolidBrush(_color), 0, 0, StringFormat.GenericTypographic);
+							using (SolidBrush brush = new SolidBrush(_color))
+								g.DrawString(txt, this._font, brush, 0, 0, StringFormat.GenericTypographic);
 							g.Transform = m;
 						}
 					}

@@ -93,6 +93,22 @@ namespace LGauge.Tests
 			Assert.Equal( 0, gauge.Scales[1].Needles.Count );
 			Assert.Equal( 3.0, gauge.Scales[0].Needles[0].Value );
 			Assert.Equal( DisplayOrientation.GM_AUTO, gauge.Orientation );
+
+			// A shown gauge emptied in the dialog stays empty, and a later Cancel restores no scale.
+			Paint( gauge );
+			WithDialog( gauge, ( tree, button ) =>
+			{
+				foreach ( string name in new[] { "Scale1", "Scale2" } )
+				{
+					tree.SelectedNode = Node( tree, "Scales", name );
+					button( "Remove" ).PerformClick();
+				}
+				button( "OK" ).PerformClick();
+			} );
+			Paint( gauge );
+			Assert.Empty( gauge.Scales );
+			WithDialog( gauge, ( tree, button ) => button( "Cancel" ).PerformClick() );
+			Assert.Empty( gauge.Scales );
 		}
 
 		[Fact]

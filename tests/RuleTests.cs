@@ -132,12 +132,15 @@ namespace LGauge.Tests
 			LinearNeedle needle = Needle( first, -2.5, Color.Red );
 			needle.Style = LinearNeedleStyle.Dial;
 			needle.KeyboardInput = true;
+			needle.SnapIncrement = 0.5;
+			needle.Snap = true;
 			Band band = first.Bands.Create();
 			band.BackColor = Color.Green;
 			LinearTick tick = first.Ticks.Create();
 			tick.Style = TickStyle.Circle;
 			tick.TextLabel = "a,b";
 			tick.Font = new Font( "Arial", 7, FontStyle.Bold );
+			tick.TextRendering = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			LinearScale second = gauge.Scales.Create();
 			second.Direction = DisplayDirection.Reverse;
 			LinearNeedle range = second.Needles.Create();
@@ -146,6 +149,7 @@ namespace LGauge.Tests
 			gauge.Captions.Create().Text = "Title";
 
 			XmlElement xml = Write( gauge );
+			xml.SelectSingleNode( "Scales/Item[2]/Name" ).InnerText = "Tank";
 			XmlElement defaults = (XmlElement)xml.SelectSingleNode( "Scales/Item[2]" );
 			string names = "";
 			foreach ( XmlNode n in defaults.ChildNodes )
@@ -160,10 +164,15 @@ namespace LGauge.Tests
 			Assert.Equal( 0.5f, s.Bounds.Y );
 			Assert.Equal( -2.5, s.Needles[0].Value );
 			Assert.Equal( LinearNeedleStyle.Dial, s.Needles[0].Style );
+			Assert.True( s.Needles[0].Snap );
+			Assert.Equal( 0.5, s.Needles[0].SnapIncrement );
 			Assert.Equal( Color.Green, ((Shape)s.Bands[0]).BackColor );
 			Assert.Equal( "a,b", s.Ticks[0].TextLabel );
 			Assert.Equal( 7f, s.Ticks[0].Font.Size );
 			Assert.Equal( 4.0, copy.Scales[1].Needles[0].StopValue );
+			Assert.Equal( 2.0, copy.Scales[1].Needles[0].Value );
+			Assert.Same( copy.Scales[1], copy.Scales["Tank"] );
+			Assert.Equal( System.Drawing.Text.TextRenderingHint.AntiAlias, s.Ticks[0].TextRendering );
 			Assert.Equal( "Title", copy.Captions[0].Text );
 		}
 
