@@ -450,7 +450,7 @@ namespace GALDALOR.Instruments.LGauge
 		{
 			// One standard wheel notch (Delta 120) gives 120 / 360 = 1/3, so with LargeStep 1.0
 			// the needle moves by about 0.333 per notch.
-			float delta = (float)e.Delta / 360.0f;
+			float delta = e.Delta / 360.0f;
 
 			// Without a previous selection, the needle nearest the wheel position is chosen and
 			// kept for later input.
@@ -461,7 +461,7 @@ namespace GALDALOR.Instruments.LGauge
 			{
 				// Needles with MouseControl off ignore the wheel and no Slide event is raised.
 				if ( _selectedNeedle.MouseControl == false ) return;
-				_selectedNeedle.Value = _selectedNeedle.Value + (_largeStep * (double)delta);
+				_selectedNeedle.Value = _selectedNeedle.Value + (_largeStep * delta);
 				FireSlide( new EventArgs() );
 			}
 		}
@@ -672,7 +672,7 @@ namespace GALDALOR.Instruments.LGauge
 						// Increment mode steps the needle by LargeStep toward the clicked side
 						// instead of jumping to the point; a click exactly on the current value
 						// does nothing.
-						double m_val = ((GALDALOR.Instruments.Common.IScale)scale).GetValueFromPoint( new PointF( (float)_mouseX, (float)_mouseY ) );
+						double m_val = ((GALDALOR.Instruments.Common.IScale)scale).GetValueFromPoint( new PointF( _mouseX, _mouseY ) );
 						if ( m_val > _selectedNeedle.Value )
 						{
 							_selectedNeedle.Value = _selectedNeedle.Value + _largeStep;
@@ -696,7 +696,7 @@ namespace GALDALOR.Instruments.LGauge
 				
 				// The needle jumps to the value under the pointer on each move while the left
 				// button is held.
-				double val = ((GALDALOR.Instruments.Common.IScale)scale).GetValueFromPoint( new PointF( (float)_mouseX, (float)_mouseY ) );
+				double val = ((GALDALOR.Instruments.Common.IScale)scale).GetValueFromPoint( new PointF( _mouseX, _mouseY ) );
 
 				_selectedNeedle.Value = val;
 				((GALDALOR.Instruments.Common.IBaseControl)this).DynamicUpdate();

@@ -55,8 +55,7 @@ namespace GALDALOR.Instruments.LGauge
 
 		protected override IBaseObject CreateObject()
 		{
-			IBaseObject o = this.Create();
-			return (IBaseObject) o;
+			return this.Create();
 		}
 
 		protected override int Add( object o )

@@ -89,7 +89,7 @@ namespace GALDALOR.Instruments.LGauge
 			info.GetValue("Visible",ref _visible, true);
 			info.GetValue("LabelAntiAlias",ref _labelAntiAlias, false);
 			// Assigned through the Style property so that StaticUpdate runs.
-			Style = (TickStyle)info.GetValue("Style",(Enum)_style, TickStyle.Tick);
+			Style = (TickStyle)info.GetValue("Style",_style, TickStyle.Tick);
 			info.GetValue("Orientation",ref _orientation,(float)0);
 			info.GetValue("Width",ref _width, (float)0.1);
 			info.GetValue("AutoTick",ref _autoTick, false);
@@ -98,12 +98,12 @@ namespace GALDALOR.Instruments.LGauge
 			info.GetValue("Delta",ref _delta,(float)1);
 			info.GetValue("LabelVisible",ref _labelVisible, true);
 			info.GetValue("Color",ref _color, Color.Black);
-			_labelType = (LabelType)info.GetValue("LabelType",(Enum)_labelType, LabelType.Value);
+			_labelType = (LabelType)info.GetValue("LabelType",_labelType, LabelType.Value);
 			string str = "";
 			info.GetValue("TextLabel",ref str, "");
 			// Goes through the setter so the label array is rebuilt from the loaded text.
 			TextLabel = str;
-			m_textRender = (TextRenderingHint)info.GetValue("TextRendering",(Enum)m_textRender, TextRenderingHint.SystemDefault);
+			m_textRender = (TextRenderingHint)info.GetValue("TextRendering",m_textRender, TextRenderingHint.SystemDefault);
 			base.ReadXML(info);
 			info.GetValue("Font", ref _font, new Font("Arial",10));
 		}
@@ -667,7 +667,7 @@ namespace GALDALOR.Instruments.LGauge
 					if ( _startValue <= 0 ) 
 						_startValue = 1;
 					if ( _delta <= 0 ) 
-						_delta = (float)1;
+						_delta = 1;
 
 					factor = Math.Floor(Math.Log10(this._startValue));
 
