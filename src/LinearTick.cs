@@ -659,8 +659,8 @@ namespace GALDALOR.Instruments.LGauge
 
 				if (this._scale.LogScale)
 				{
-					double startDiv;
-					double i,factor;
+					double delta;
+					double step,factor;
 
 					// Log10 needs a positive start, so non-positive values are replaced by 1 and
 					// kept. Delta is forced positive here as well.
@@ -671,8 +671,8 @@ namespace GALDALOR.Instruments.LGauge
 
 					factor = Math.Floor(Math.Log10(this._startValue));
 
-					startDiv = this._delta;
-					i = 0;
+					delta = this._delta;
+					step = 0;
 			
 					for (
 						double Value =
@@ -743,24 +743,24 @@ namespace GALDALOR.Instruments.LGauge
 						// the next value would reach the next decade, it jumps to exactly that
 						// power of ten instead. Example: with Delta 1 and start 1 the values are
 						// 1, 2, …, 9, 10, 20, ….
-						i = startDiv*Math.Pow(10,factor);
+						step = delta*Math.Pow(10,factor);
 		
 						// On an exact power of ten, with a Delta other than 1, the step is added
 						// directly without the decade check.
-						if (Value == Math.Pow(10,factor) && startDiv != 1)
+						if (Value == Math.Pow(10,factor) && delta != 1)
 						{
-							Value += i;
+							Value += step;
 						}
 						else
 						{
-							if( (Value + i) >= Math.Pow(10,factor+1))
+							if( (Value + step) >= Math.Pow(10,factor+1))
 							{
 								factor++;
 								Value = Math.Pow(10,factor);
 							}
 							else
 							{
-								Value +=i;
+								Value +=step;
 							}
 						}
 					}
