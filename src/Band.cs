@@ -11,7 +11,8 @@ using GALDALOR.Instruments.LGauge;
 namespace GALDALOR.Instruments.LGauge
 {
 	/// <summary>
-	/// This class defines a band graphic component.
+	/// This class defines a band graphic component: a coloured band between StartValue and
+	/// StopValue, drawn from Inner to Outer across the scale.
 	/// </summary>
 	[DesignTimeVisible(false)]
 	[DesignerSerializer(typeof (BandSerializer), typeof (CodeDomSerializer))]
@@ -21,10 +22,6 @@ namespace GALDALOR.Instruments.LGauge
 
 		internal IScale _scale;
 
-		/// <summary>
-		/// A coloured band between StartValue and StopValue, drawn from Inner to Outer across the
-		/// scale.
-		/// </summary>
 		private bool _visible;
 		private float _inner;
 		private float _outer;
